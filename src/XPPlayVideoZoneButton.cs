@@ -65,9 +65,9 @@ using UnityEngine;
 		/// </summary>
 		void Update()
 		{
-            if (ADCAdManager.IsVideoAvailableByZoneKey(zoneIdKey))
-            {
-            }
+            bool ready = ADCAdManager.IsVideoAvailableByZoneKey(zoneIdKey);
+            readyTexture.SetActive(ready);
+            notReadyTexture.SetActive(!ready);
 		}
 
 		#endregion

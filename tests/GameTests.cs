@@ -320,4 +320,30 @@ public class GameTests
 		Engine.Frame(0.1f);
 		Assert.Equal(1, Logged("trying inter"));
 	}
+
+	[Fact]
+	public void VideoButtonShowsReadinessPlaysOnceAndLogsRewardWhileEnabled()
+	{
+		XPPlayVideoZoneButton button = new GameObject("VideoButton").AddComponent<XPPlayVideoZoneButton>();
+		button.zoneIdKey = "zone";
+		GameObject ready = button.readyTexture = new GameObject("Ready"), notReady = button.notReadyTexture = new GameObject("NotReady");
+		Engine.Frame(0.1f);
+		Assert.True(!ready.activeSelf && notReady.activeSelf);
+		button.PerformButtonPressLogic();
+		Assert.Equal(1, Logged("VideoButton tried to trigger playing an ad"));
+		ADCAdManager.Downloaded["zone"] = Tuple.Create("coins", 5);
+		Engine.Frame(0.1f);
+		Assert.True(ready.activeSelf && !notReady.activeSelf);
+		button.PerformButtonPressLogic();
+		button.PerformButtonPressLogic();
+		Assert.Equal(1, ADCAdManager.VideosShown);
+		Assert.Equal(2, Logged("VideoButton tried to trigger playing an ad"));
+		Assert.Equal(1, Logged("V4VC SUCCESS: name = coins, amount = 5"));
+
+		button.enabled = false;
+		Engine.Frame(0.1f);
+		ADCAdManager.Downloaded["zone"] = Tuple.Create("coins", 5);
+		ADCAdManager.ShowVideoAdByZoneKey("zone", true, true);
+		Assert.Equal(1, Logged("V4VC SUCCESS"));
+	}
 }
