@@ -103,7 +103,6 @@ public static class Program
 		Engine.Frame(0.1f);
 		Say("The player clicks BACK. Paused: " + player.MSPControl.PauseStatus);
 
-		GameObject car = game.cars.First(c => c.activeSelf);
 		Target[] parts = GameObject.FindGameObjectsWithTag("Wheels").Concat(new[] { GameObject.Find("Body"), GameObject.Find("Glass"), GameObject.Find("Mirror") }).Select(g => g.GetComponent<Target>()).ToArray();
 		for (int hits = 1; !game.expParticles.activeSelf; hits++)
 		{
