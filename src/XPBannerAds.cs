@@ -49,12 +49,16 @@ public class XPBannerAds : MonoBehaviour
         _revmobIOS = revmobIOS;
         _revmobAndroid = revmobAndroid;
 
-        // The first instance becomes Instance and is kept across scene loads; the static RevMob
-        // ids above come from whichever instance woke last.
+        // The first instance becomes Instance and is kept across scene loads, and a later one is
+        // destroyed; the static RevMob ids above come from whichever instance woke last.
         if (Instance == null)
         {
             Instance = this;
             DontDestroyOnLoad(this);
+        }
+        else
+        {
+            Destroy(gameObject);
         }
     }
 

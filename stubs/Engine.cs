@@ -52,7 +52,7 @@ namespace UnityEngine
 					b.awoken = true;
 					Call(b, "Awake");
 				}
-				if ((active && b.enabled) != b.live)
+				if ((active && b && b.enabled) != b.live)
 				{
 					b.live = !b.live;
 					Call(b, b.live ? "OnEnable" : "OnDisable");
@@ -96,7 +96,7 @@ namespace UnityEngine
 
 		static MonoBehaviour[] Scripts() { return objects.SelectMany(g => g.components).OfType<MonoBehaviour>().ToArray(); }
 
-		static void Destroy(GameObject g)
+		internal static void Destroy(GameObject g)
 		{
 			foreach (MonoBehaviour b in g.components.OfType<MonoBehaviour>())
 			{

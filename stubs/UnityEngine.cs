@@ -19,6 +19,8 @@ namespace UnityEngine
 			GameObject g = target as GameObject ?? ((Component)target).gameObject;
 			g.kept = true;
 		}
+
+		public static void Destroy(Object obj) { Engine.Destroy((GameObject)obj); }
 	}
 
 	public sealed class GameObject : Object
