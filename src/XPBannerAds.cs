@@ -120,16 +120,16 @@ public class XPBannerAds : MonoBehaviour
             // advance.
             if (!interCalled)
             {
-                int numOfTimesCalled2 = PlayerPrefs.GetInt("NumOfTimesFullscreenCalled");
+                int numOfTimesFullscreenCalled = PlayerPrefs.GetInt("NumOfTimesFullscreenCalled");
                 
-                Debug.Log("CHECKING Fullscreen - Times before diplay " + numberOfTimesBeforeFullScreen + " : current num " + numOfTimesCalled2);
+                Debug.Log("CHECKING Fullscreen - Times before diplay " + numberOfTimesBeforeFullScreen + " : current num " + numOfTimesFullscreenCalled);
                 // Same gating as the video: with numberOfTimesBeforeFullScreen = 3, the fourth
                 // call starts iRunInterNow.
-                if (numOfTimesCalled2 < numberOfTimesBeforeFullScreen)
+                if (numOfTimesFullscreenCalled < numberOfTimesBeforeFullScreen)
                 {
                     Debug.Log("Not reached number of times to play fullscreen... exiting");
-                    numOfTimesCalled2 = numOfTimesCalled2 + 1;
-                    PlayerPrefs.SetInt("NumOfTimesFullscreenCalled", numOfTimesCalled2);
+                    numOfTimesFullscreenCalled = numOfTimesFullscreenCalled + 1;
+                    PlayerPrefs.SetInt("NumOfTimesFullscreenCalled", numOfTimesFullscreenCalled);
                     return;
                 }
                 StartCoroutine("iRunInterNow");
