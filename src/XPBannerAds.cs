@@ -215,26 +215,15 @@ public class XPBannerAds : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// The stored value is read only to be overwritten with 0.
-    /// </summary>
     private void ResetNumberOfTimesOpenedFullScreen()
     {
-        int numOfTimesCalled = PlayerPrefs.GetInt("NumOfTimesFullscreenCalled");
-                 
-            numOfTimesCalled = 0;
-       
-        PlayerPrefs.SetInt("NumOfTimesFullscreenCalled", numOfTimesCalled);
+        PlayerPrefs.SetInt("NumOfTimesFullscreenCalled", 0);
 
     }
 
     private void ResetNumberOfTimesOpenedVideo()
     {
-        int numOfTimesCalled = PlayerPrefs.GetInt("NumOfTimesVideoCalled");
-
-        numOfTimesCalled = 0;
-
-        PlayerPrefs.SetInt("NumOfTimesVideoCalled", numOfTimesCalled);
+        PlayerPrefs.SetInt("NumOfTimesVideoCalled", 0);
 
     }
 }
